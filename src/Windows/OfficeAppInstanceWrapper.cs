@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace caltevia.Common.Utility.Helper
+{
+    public class OfficeAppInstanceWrapper<T> : IDisposable where T : class 
+    {
+        private T instance;
+
+        private readonly bool isLocalInstance;
+
+        private bool tryQuitOnDispose;
+
+        private bool disposed;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public OfficeAppInstanceWrapper()
+        {
+            T val = null;
+            string progId = Path.GetFileNameWithoutExtension(typeof(T).Module.ScopeName) + ".Application";
+            try
+            {
+                val = Marshal.GetActiveObject(progId) as T;
+            }
+            catch (COMException)
+            {
+            }
+            catch (FileNotFoundException)
+            {
+            }
+            bool flag = false;
+            try
+            {
+                if (val != null)
+                {
+                    flag = typeof(T).InvokeMember("Visible", BindingFlags.GetProperty, null, val, null) != null;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            if (flag)
+            {
+                Instance = val;
+                return;
+            }
+            Instance = (Activator.CreateInstance(Type.GetTypeFromProgID(progId)) as T);
+            isLocalInstance = true;
+            TryQuitOnDispose = true;
+        }
+
+        public T Instance
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                if (disposed)
+                {
+                    throw new ObjectDisposedException("OfficeApplication.Instance");
+                }
+                return instance;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+                instance = value;
+            }
+        }
+
+        public bool TryQuitOnDispose
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return tryQuitOnDispose;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                tryQuitOnDispose = value;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!disposed)
+            {
+                if (disposing)
+                {
+                    if (isLocalInstance && TryQuitOnDispose)
+                    {
+                        try
+                        {
+                            Instance.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, Instance, null);
+                        }
+                        catch
+                        {
+                        }
+                    }
+                    Marshal.FinalReleaseComObject(Instance);
+                    Instance = null;
+                    GC.Collect();
+                }
+                disposed = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace caltevia.Common.Office
+{
+    public enum OfficeApplication
+    {
+        Word,
+        Excel,
+        PowerPoint,
+        Outlook
+    }
+}
