@@ -13,6 +13,12 @@ namespace caltevia.Common.Office.Helper
     {
         public partial class RegistryKeyNotFoundException : Exception
         {
+            public RegistryKeyNotFoundException(string registryPath)
+                : base("Registry key not found: " + registryPath)
+            {
+                RegistryPath = registryPath;
+            }
+
             public string RegistryPath { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }
         }
 

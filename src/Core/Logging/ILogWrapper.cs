@@ -1,0 +1,9 @@
+using System;
+
+namespace caltevia.Common.Core.Logging
+{
+    public interface ILogWrapper
+    {
+        void Error(Exception exception, string message);
+    }
+}
