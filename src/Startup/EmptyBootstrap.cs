@@ -1,10 +1,7 @@
-using System.Runtime.CompilerServices;
-
 namespace Startup
 {
     internal class EmptyBootstrap
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void Initialize()
         {
         }

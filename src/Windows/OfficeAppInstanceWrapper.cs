@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace caltevia.Common.Utility.Helper
@@ -16,7 +15,6 @@ namespace caltevia.Common.Utility.Helper
 
         private bool disposed;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OfficeAppInstanceWrapper()
         {
             T val = null;
@@ -54,7 +52,6 @@ namespace caltevia.Common.Utility.Helper
 
         public T Instance
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 if (disposed)
@@ -63,7 +60,6 @@ namespace caltevia.Common.Utility.Helper
                 }
                 return instance;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
                 instance = value;
@@ -72,26 +68,22 @@ namespace caltevia.Common.Utility.Helper
 
         public bool TryQuitOnDispose
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return tryQuitOnDispose;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 tryQuitOnDispose = value;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
             Dispose(true);
             GC.SuppressFinalize(this);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
             if (!disposed)

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Microsoft.Win32;
@@ -19,10 +18,9 @@ namespace caltevia.Common.Office.Helper
                 RegistryPath = registryPath;
             }
 
-            public string RegistryPath { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }
+            public string RegistryPath { get; private set; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool TrySetCurrentUICultureFromOfficeRegistry(this Thread thread, OfficeApplication baseOfficeApplication)
         {
             try
@@ -36,13 +34,11 @@ namespace caltevia.Common.Office.Helper
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetCurrentUICultureFromOfficeRegistry(this Thread thread, OfficeApplication baseOfficeApplication)
         {
             thread.CurrentUICulture = GetUICultureFromRegistry(baseOfficeApplication);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static CultureInfo GetUICultureFromRegistry(OfficeApplication baseOfficeApplication)
         {
             string text = string.Format("{0}.application\\shell\\open\\command", baseOfficeApplication);
