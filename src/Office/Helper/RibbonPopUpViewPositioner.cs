@@ -18,31 +18,31 @@ namespace caltevia.Common.Office.Helper
             this.logWrapper = logWrapper;
         }
 
-        public Rect GetPositionBelowRibbonButton(string parentRibbonTabName, string parentRibbonBoxName, string ribbonButtonname, bool ribbonMinimized)
+        public Rect GetPositionBelowRibbonButton(string parentRibbonTabName, string parentRibbonBoxName, string ribbonButtonName, bool ribbonMinimized)
         {
             try
             {
-                AutomationElement automationElement = AutomationElement.FromHandle(appMainWindowHandle);
-                AutomationElement automationElement2;
+                AutomationElement office = AutomationElement.FromHandle(appMainWindowHandle);
+                AutomationElement ribbonElement;
                 if (ribbonMinimized)
                 {
-                    automationElement2 = FindRibbonButtonBelowRibbonButton(automationElement, parentRibbonTabName, parentRibbonBoxName, ribbonButtonname);
+                    ribbonElement = FindRibbonButtonBelowRibbonButton(office, parentRibbonTabName, parentRibbonBoxName, ribbonButtonName);
                 }
                 else
                 {
-                    AutomationElement automationElement3 = FindRibbonTabButtonBelowRibbonButton(automationElement, parentRibbonTabName);
-                    if (automationElement3 == null)
+                    AutomationElement ribbonTab = FindRibbonTabButtonBelowRibbonButton(office, parentRibbonTabName);
+                    if (ribbonTab == null)
                     {
-                        automationElement2 = FindRibbonButtonBelowRibbonButton(automationElement, parentRibbonTabName, parentRibbonBoxName, ribbonButtonname);
+                        ribbonElement = FindRibbonButtonBelowRibbonButton(office, parentRibbonTabName, parentRibbonBoxName, ribbonButtonName);
                     }
                     else
                     {
-                        automationElement2 = FindRibbonButton(automationElement3, parentRibbonBoxName, ribbonButtonname);
+                        ribbonElement = FindRibbonButton(ribbonTab, parentRibbonBoxName, ribbonButtonName);
                     }
                 }
                 using (new ThreadDpiAwarenessEqualizer().TemporaryEqualizeWithWindowContext(appMainWindowHandle))
                 {
-                    return (automationElement2 == null) ? Rect.Empty : ((Rect)automationElement2.GetCurrentPropertyValue(AutomationElement.BoundingRectangleProperty));
+                    return ribbonElement == null ? Rect.Empty : (Rect)ribbonElement.GetCurrentPropertyValue(AutomationElement.BoundingRectangleProperty);
                 }
             }
             catch (Exception exception)
@@ -54,14 +54,14 @@ namespace caltevia.Common.Office.Helper
 
         private AutomationElement FindRibbonButtonBelowRibbonButton(AutomationElement office, string tabName, string ribbonBoxName, string ribbonButtonName)
         {
-            AutomationElement automationElement = FindPopOverElement(office);
+            AutomationElement popOver = FindPopOverElement(office);
             Condition condition = new AndCondition(new PropertyCondition(AutomationElement.NameProperty, tabName), new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.TabItem));
-            AutomationElement automationElement2 = automationElement.FindFirst(TreeScope.Descendants, condition);
-            if (automationElement2 == null)
+            AutomationElement ribbonElement = popOver.FindFirst(TreeScope.Descendants, condition);
+            if (ribbonElement == null)
             {
-                automationElement2 = FindRibbonButton(automationElement, ribbonBoxName, ribbonButtonName);
+                ribbonElement = FindRibbonButton(popOver, ribbonBoxName, ribbonButtonName);
             }
-            return automationElement2;
+            return ribbonElement;
         }
 
         private AutomationElement FindPopOverElement(AutomationElement office)
@@ -72,26 +72,24 @@ namespace caltevia.Common.Office.Helper
 
         private AutomationElement FindRibbonTabButtonBelowRibbonButton(AutomationElement office, string tabName)
         {
-            AutomationElement automationElement = FindPopOverElement(office);
+            AutomationElement popOver = FindPopOverElement(office);
             Condition condition = new AndCondition(new PropertyCondition(AutomationElement.NameProperty, tabName), new OrCondition(new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Custom), new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Group)));
-            return automationElement.FindFirst(TreeScope.Descendants, condition);
+            return popOver.FindFirst(TreeScope.Descendants, condition);
         }
 
         private AutomationElement FindRibbonButton(AutomationElement ribbonTabAutomation, string ribbonBoxName, string ribbonButtonName)
         {
-            AndCondition andCondition = new AndCondition(new PropertyCondition(AutomationElement.NameProperty, ribbonBoxName), new OrCondition(new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Group), new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.ToolBar)));
-            AutomationElement automationElement = ribbonTabAutomation.FindFirst(TreeScope.Descendants, andCondition);
-            AutomationElement automationElement2 = automationElement.FindFirst(TreeScope.Descendants, new PropertyCondition(AutomationElement.NameProperty, ribbonButtonName));
-            if (automationElement2 != null)
+            AndCondition condition = new AndCondition(new PropertyCondition(AutomationElement.NameProperty, ribbonBoxName), new OrCondition(new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Group), new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.ToolBar)));
+            AutomationElement ribbonBox = ribbonTabAutomation.FindFirst(TreeScope.Descendants, condition);
+            AutomationElement ribbonButton = ribbonBox.FindFirst(TreeScope.Descendants, new PropertyCondition(AutomationElement.NameProperty, ribbonButtonName));
+            if (ribbonButton != null)
             {
-                AutomationElement.AutomationElementInformation current = automationElement.Current;
-                Rect boundingRectangle = current.BoundingRectangle;
-                if (boundingRectangle.Contains(automationElement2.Current.BoundingRectangle))
+                if (ribbonBox.Current.BoundingRectangle.Contains(ribbonButton.Current.BoundingRectangle))
                 {
-                    return automationElement2;
+                    return ribbonButton;
                 }
             }
-            return automationElement;
+            return ribbonBox;
         }
     }
 }
