@@ -17,11 +17,11 @@ namespace caltevia.Common.Utility.Helper
 
         public OfficeAppInstanceWrapper()
         {
-            T val = null;
+            T activeInstance = null;
             string progId = Path.GetFileNameWithoutExtension(typeof(T).Module.ScopeName) + ".Application";
             try
             {
-                val = Marshal.GetActiveObject(progId) as T;
+                activeInstance = Marshal.GetActiveObject(progId) as T;
             }
             catch (COMException)
             {
@@ -29,23 +29,23 @@ namespace caltevia.Common.Utility.Helper
             catch (FileNotFoundException)
             {
             }
-            bool flag = false;
+            bool isResponding = false;
             try
             {
-                if (val != null)
+                if (activeInstance != null)
                 {
-                    flag = typeof(T).InvokeMember("Visible", BindingFlags.GetProperty, null, val, null) != null;
+                    isResponding = typeof(T).InvokeMember("Visible", BindingFlags.GetProperty, null, activeInstance, null) != null;
                 }
             }
             catch (Exception)
             {
             }
-            if (flag)
+            if (isResponding)
             {
-                Instance = val;
+                Instance = activeInstance;
                 return;
             }
-            Instance = (Activator.CreateInstance(Type.GetTypeFromProgID(progId)) as T);
+            Instance = Activator.CreateInstance(Type.GetTypeFromProgID(progId)) as T;
             isLocalInstance = true;
             TryQuitOnDispose = true;
         }

@@ -9,9 +9,9 @@ namespace caltevia.Common.Office.Extensions
             return msoTriState == MsoTriState.msoTrue;
         }
 
-        public static MsoTriState GetMsoTriState(this bool bl)
+        public static MsoTriState GetMsoTriState(this bool value)
         {
-            return bl ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+            return value ? MsoTriState.msoTrue : MsoTriState.msoFalse;
         }
     }
 }

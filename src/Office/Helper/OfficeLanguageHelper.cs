@@ -41,33 +41,33 @@ namespace caltevia.Common.Office.Helper
 
         public static CultureInfo GetUICultureFromRegistry(OfficeApplication baseOfficeApplication)
         {
-            string text = string.Format("{0}.application\\shell\\open\\command", baseOfficeApplication);
-            RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(text, writable: false);
-            if (registryKey == null)
+            string commandKeyPath = string.Format("{0}.application\\shell\\open\\command", baseOfficeApplication);
+            RegistryKey commandKey = Registry.ClassesRoot.OpenSubKey(commandKeyPath, writable: false);
+            if (commandKey == null)
             {
-                throw new RegistryKeyNotFoundException(text);
+                throw new RegistryKeyNotFoundException(commandKeyPath);
             }
-            RegistryKey registryKey2 = registryKey.OpenSubKey("ddeexec", writable: false);
-            if (registryKey2 == null)
+            RegistryKey ddeexecKey = commandKey.OpenSubKey("ddeexec", writable: false);
+            if (ddeexecKey == null)
             {
-                throw new RegistryKeyNotFoundException(Path.Combine(text, "ddeexec"));
+                throw new RegistryKeyNotFoundException(Path.Combine(commandKeyPath, "ddeexec"));
             }
             string pattern = "(?<=-Embedding)(.*?)(?=Office\\\\|Office[0-9]+\\\\)";
-            string text2 = Regex.Match(registryKey2.GetValue(string.Empty).ToString(), pattern).Value + "\\common\\languageresources";
-            RegistryKey registryKey3 = Registry.CurrentUser.OpenSubKey(text2, writable: false);
-            if (registryKey3 == null)
+            string languageResourcesKeyPath = Regex.Match(ddeexecKey.GetValue(string.Empty).ToString(), pattern).Value + "\\common\\languageresources";
+            RegistryKey languageResourcesKey = Registry.CurrentUser.OpenSubKey(languageResourcesKeyPath, writable: false);
+            if (languageResourcesKey == null)
             {
-                throw new RegistryKeyNotFoundException(text2);
+                throw new RegistryKeyNotFoundException(languageResourcesKeyPath);
             }
-            string[] valueNames = registryKey3.GetValueNames();
+            string[] valueNames = languageResourcesKey.GetValueNames();
             if (valueNames.Contains("UILanguageTag"))
             {
-                return new CultureInfo(registryKey3.GetValue("UILanguageTag", string.Empty).ToString());
+                return new CultureInfo(languageResourcesKey.GetValue("UILanguageTag", string.Empty).ToString());
             }
             if (valueNames.Contains("UILanguage"))
             {
-                int.TryParse(registryKey3.GetValue("UILanguage", 0).ToString(), out int culture);
-                return new CultureInfo(culture);
+                int.TryParse(languageResourcesKey.GetValue("UILanguage", 0).ToString(), out int lcid);
+                return new CultureInfo(lcid);
             }
             return null;
         }
